@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,9 +6,7 @@ public class EnemyShipTests
 {
     readonly Level level = new Level();
 
-    static Projectile[] Lasers(string targetTag){
-        return UnityEngine.Object.FindObjectsOfType<Projectile>().Where(p => p.targetTag == targetTag).ToArray();
-    }
+    static Projectile[] Lasers(string targetTag) => PlayerShipTests.Lasers(targetTag);
 
     [Fact]
     public void AnEnemyWakesInRangeThenFiresFromEveryPositionAndTakesThePlayerSpeed(){

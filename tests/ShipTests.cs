@@ -10,7 +10,7 @@ public class PlayerShipTests
 {
     readonly Level level = new Level();
 
-    static Projectile[] Lasers(string targetTag){
+    internal static Projectile[] Lasers(string targetTag){
         return UnityEngine.Object.FindObjectsOfType<Projectile>().Where(p => p.targetTag == targetTag).ToArray();
     }
 

@@ -63,10 +63,10 @@ namespace UnityEngine
             keys = new HashSet<KeyCode>(held);
             List<MonoBehaviour> behaviours = Object.FindObjectsOfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour b in behaviours){
-                if (b.gameObject.activeInHierarchy && started.Add(b)) Send(b, "Start");
+                if(b.gameObject.activeInHierarchy && started.Add(b)) Send(b, "Start");
             }
             foreach (MonoBehaviour b in behaviours){
-                if (b.gameObject.activeInHierarchy && started.Contains(b)) Send(b, "Update");
+                if(b.gameObject.activeInHierarchy && started.Contains(b)) Send(b, "Update");
             }
             Collide();
             foreach (GameObject go in destroyed) Prefab(go);
@@ -77,10 +77,10 @@ namespace UnityEngine
         {
             BoxCollider2D[] colliders = Object.FindObjectsOfType<BoxCollider2D>();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-            for (int i = 0; i < colliders.Length; i++){
-                for (int j = i + 1; j < colliders.Length; j++){
+            for(int i = 0; i < colliders.Length; i++){
+                for(int j = i + 1; j < colliders.Length; j++){
                     BoxCollider2D a = colliders[i], b = colliders[j];
-                    if (!a.Touches(b) || !now.Add((a, b)) || touching.Contains((a, b))) continue;
+                    if(!a.Touches(b) || !now.Add((a, b)) || touching.Contains((a, b))) continue;
                     Send(a.gameObject, b.gameObject);
                     Send(b.gameObject, a.gameObject);
                 }
@@ -90,7 +90,7 @@ namespace UnityEngine
 
         static void Send(GameObject go, GameObject other)
         {
-            if (!go.activeInHierarchy) return;
+            if(!go.activeInHierarchy) return;
             foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()){
                 Send(b, "OnCollisionEnter2D", new Collision2D(other));
             }
@@ -99,7 +99,7 @@ namespace UnityEngine
         static void Send(MonoBehaviour b, string message, params object[] args)
         {
             Type type = b.GetType();
-            if (!messages.TryGetValue((type, message), out MethodInfo method)){
+            if(!messages.TryGetValue((type, message), out MethodInfo method)){
                 method = messages[(type, message)] = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             }
             method?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);

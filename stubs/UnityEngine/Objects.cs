@@ -18,9 +18,9 @@ namespace UnityEngine
             var copies = new Dictionary<Object, Object>();
             Copy((original as Component)?.gameObject ?? original as GameObject, null, copies);
             foreach (Object copy in copies.Values){
-                for (Type t = copy.GetType(); t != typeof(Object); t = t.BaseType){
+                for(Type t = copy.GetType(); t != typeof(Object); t = t.BaseType){
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)){
-                        if (f.GetValue(copy) is Object o && copies.TryGetValue(o, out Object part)) f.SetValue(copy, part);
+                        if(f.GetValue(copy) is Object o && copies.TryGetValue(o, out Object part)) f.SetValue(copy, part);
                     }
                 }
             }
@@ -37,7 +37,7 @@ namespace UnityEngine
             copy.transform.eulerAngles = original.transform.eulerAngles;
             copies[original.transform] = copy.transform;
             foreach (Component c in original.components){
-                if (c is Transform) continue;
+                if(c is Transform) continue;
                 var part = (Component)c.MemberwiseClone();
                 copy.components.Add(part);
                 copies[c] = part;
@@ -123,7 +123,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true)){
-                if (!components.Any(required.type.IsInstanceOfType)) AddComponent(required.type);
+                if(!components.Any(required.type.IsInstanceOfType)) AddComponent(required.type);
             }
             var component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
