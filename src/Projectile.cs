@@ -60,7 +60,7 @@ public class Projectile : MonoBehaviour
 
     private void CalcNewFreq(){
         //Using Formula 5 from Catlike Coding
-        float currentTime = Time.time;
+        float currentTime = timer;
         float precalc = ((currentTime * _frequency) + phase) % (2 * Mathf.PI);
         float secondcalc = ((currentTime * frequency) % (2 * Mathf.PI));
         phase = precalc - secondcalc;

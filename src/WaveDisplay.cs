@@ -6,7 +6,7 @@ using Random = UnityEngine.Random;
 public class WaveDisplay : MonoBehaviour
 {
     /// <summary>
-    /// The number of particles in the dotted wave.
+    /// The number of particles in each of the length waves of the dotted wave.
     /// </summary>
     public int resolution = 10;
 
@@ -52,7 +52,7 @@ public class WaveDisplay : MonoBehaviour
 
 
 
-        for (int i = 0; i < resolution; i++)
+        for (int i = 0; i < points.Length; i++)
         {
             // Each point's y comes from its own local x, so the dots draw one shape that shifts
             // with phase.
@@ -65,13 +65,18 @@ public class WaveDisplay : MonoBehaviour
 
     private void CreatePoints () {
         currentResolution = resolution;
-        points = new ParticleSystem.Particle[resolution];
-        // Points are spread evenly over 0..1. For example, resolution 10 gives a spacing of 1/9.
+        points = new ParticleSystem.Particle[resolution * length];
+        // Points are spread evenly, resolution of them over 0..1. For example, resolution 10 gives a
+        // spacing of 1/9.
         float increment = 1f / (resolution - 1);
         float num = resolution * length;
         for (int i = 0; i < num; i++) { // Amount of waves
             float currentPos = i * increment; // local position
             points[i].position = new Vector3(currentPos, 0f, 0f); // local position
+            points[i].startSize = 0.1f;
+            points[i].startColor = new Color32(255, 255, 255, 255);
+            // SetParticles runs each frame, so a second of lifetime keeps the points alive.
+            points[i].remainingLifetime = 1f;
         }
     }
     

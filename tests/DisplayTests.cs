@@ -66,6 +66,16 @@ public class DisplayTests
         Assert.Equal(10, level.waveDisplay.GetComponent<ParticleSystem>().GetParticles(points));
         Assert.Equal(1, points[9].position.x, 4);
         Assert.Equal(0.5 * Math.Sin(2 * 4 / 9f), points[4].position.y, 4);
+        Assert.All(points[..10], p => Assert.True(p.startSize > 0 && p.startColor.a > 0));
+    }
+
+    [Fact]
+    public void TheDottedWaveDrawsLengthWaves(){
+        level.waveDisplay.length = 2;
+        level.Run(30);
+        var points = new ParticleSystem.Particle[30];
+        Assert.Equal(20, level.waveDisplay.GetComponent<ParticleSystem>().GetParticles(points));
+        Assert.Equal(0.5 * Math.Sin(2 * 19 / 9f), points[19].position.y, 4);
     }
 
     [Fact]

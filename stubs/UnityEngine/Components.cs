@@ -17,13 +17,19 @@ namespace UnityEngine
         public struct Particle
         {
             public Vector3 position;
+            public float startSize;
+            public Color32 startColor;
+            public float remainingLifetime;
         }
 
         Particle[] particles = new Particle[0];
 
+        /// <summary>
+        /// A particle whose remaining lifetime is up dies.
+        /// </summary>
         public void SetParticles(Particle[] particles, int size)
         {
-            this.particles = particles.Take(size).ToArray();
+            this.particles = particles.Take(size).Where(p => p.remainingLifetime > 0).ToArray();
         }
 
         public int GetParticles(Particle[] particles)

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: the vector and math types that the scripts use.
+// Stands in for the Unity engine: the vector, colour and math types that the scripts use.
 using System;
 
 namespace UnityEngine
@@ -30,6 +30,21 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+    }
+
+    public struct Color32
+    {
+        public byte r;
+        public byte g;
+        public byte b;
+        public byte a;
+
+        public Color32(byte r, byte g, byte b, byte a){
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
     }
 
     public static class Mathf
