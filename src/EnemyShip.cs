@@ -92,7 +92,7 @@ public class EnemyShip : MonoBehaviour
             if(firing && reloadTimer <= 0){
                 foreach (var pos in firingPositions)
                 {
-                    Projectile las = Instantiate(laser) as Projectile;
+                    Projectile las = Instantiate(laser);
                     las.transform.position = pos.position;
                     las.setInitialPos(pos.position.x, pos.position.y);
                     
@@ -106,7 +106,7 @@ public class EnemyShip : MonoBehaviour
             if(firing && reloadTimer <= 0){
                 foreach (var pos in firingPositions)
                 {
-                    Projectile las = Instantiate(laser) as Projectile;
+                    Projectile las = Instantiate(laser);
                     las.transform.position = pos.position;
                     las.setInitialPos(pos.position.x, pos.position.y);
                     

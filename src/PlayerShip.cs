@@ -117,7 +117,7 @@ public class PlayerShip : MonoBehaviour
         // A higher frequency hits harder but fires more slowly. For example, frequency 3 gives
         // damage 3 and a reload of 1 s. No shots are fired during the death period.
         if(!deathPeriod && Input.GetKey(KeyCode.Z) && reloadTimer <= 0){
-            Projectile las = Instantiate(laser) as Projectile;
+            Projectile las = Instantiate(laser);
             las.transform.position = transform.position;
             las.setInitialPos(transform.position.x, transform.position.y);
             las.damage = frequency;

@@ -86,7 +86,7 @@ public class Projectile : MonoBehaviour
             Debug.Log(coll);
             coll.transform.GetComponent<EnemyShip>().TakeDamage(damage);
 
-            ParticleSystem spawnPart = Instantiate(hitSpawn) as ParticleSystem;
+            ParticleSystem spawnPart = Instantiate(hitSpawn);
             spawnPart.transform.position = transform.position;
             Destroy(transform.gameObject);
         }
@@ -95,7 +95,7 @@ public class Projectile : MonoBehaviour
             Debug.Log(coll);
             coll.transform.GetComponent<PlayerShip>().TakeDamage(damage);
             //spawn particles
-            ParticleSystem spawnPart = Instantiate(hitSpawn) as ParticleSystem;
+            ParticleSystem spawnPart = Instantiate(hitSpawn);
             spawnPart.transform.position = transform.position;
             Destroy(transform.gameObject);
         }
