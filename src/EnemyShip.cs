@@ -121,15 +121,14 @@ public class EnemyShip : MonoBehaviour
     }
 
     /// <summary>
-    /// The phase is picked so that currentTime * frequency + phase equals the old argument modulo
+    /// The phase is picked so that timer * frequency + phase equals the old argument modulo
     /// 2π. For example, at a timer of 2 s, going from 1 to 1.5 with phase 0 gives phase = 2 - 3 = -1,
     /// and 2 * 1.5 - 1 = 2.
     /// </summary>
     private void CalcNewFreq(){
         //Using Formula 5 from Catlike Coding
-        float currentTime = timer;
-        float precalc = ((currentTime * _frequency) + phase) % (2 * Mathf.PI);
-        float secondcalc = ((currentTime * frequency) % (2 * Mathf.PI));
+        float precalc = ((timer * _frequency) + phase) % (2 * Mathf.PI);
+        float secondcalc = ((timer * frequency) % (2 * Mathf.PI));
         phase = precalc - secondcalc;
         _frequency = frequency;
         

@@ -60,9 +60,8 @@ public class Projectile : MonoBehaviour
 
     private void CalcNewFreq(){
         //Using Formula 5 from Catlike Coding
-        float currentTime = timer;
-        float precalc = ((currentTime * _frequency) + phase) % (2 * Mathf.PI);
-        float secondcalc = ((currentTime * frequency) % (2 * Mathf.PI));
+        float precalc = ((timer * _frequency) + phase) % (2 * Mathf.PI);
+        float secondcalc = ((timer * frequency) % (2 * Mathf.PI));
         phase = precalc - secondcalc;
         _frequency = frequency;
         

@@ -85,9 +85,8 @@ public class WaveDisplay : MonoBehaviour
     /// </summary>
     private void CalcNewFreq(){
         //Using Formula 5 from Catlike Coding
-        float currentTime = Time.time;
-        float precalc = ((currentTime * _frequency) + phase) % (2 * Mathf.PI);
-        float secondcalc = ((currentTime * frequency) % (2 * Mathf.PI));
+        float precalc = ((Time.time * _frequency) + phase) % (2 * Mathf.PI);
+        float secondcalc = ((Time.time * frequency) % (2 * Mathf.PI));
         phase = precalc - secondcalc;
         _frequency = frequency;
         
