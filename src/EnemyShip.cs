@@ -121,8 +121,8 @@ public class EnemyShip : MonoBehaviour
     }
 
     /// <summary>
-    /// The phase is picked so that timer * frequency + phase equals the old argument modulo
-    /// 2π. For example, at a timer of 2 s, going from 1 to 1.5 with phase 0 gives phase = 2 - 3 = -1,
+    /// The phase is picked so that timer * frequency + phase equals the old argument modulo 2π.
+    /// For example, at a timer of 2 s, going from 1 to 1.5 with phase 0 gives phase = 2 - 3 = -1,
     /// and 2 * 1.5 - 1 = 2.
     /// </summary>
     private void CalcNewFreq(){
